@@ -155,7 +155,7 @@ public static class Scenes
         move.controller = sub.AddComponent<CharacterController>();
         sub.AddComponent<Renderer>().material = move.fine = Art("Fine");
         move.takingDamage = Art("TakingDamage");
-        move.Speed = 1;
+        move.Speed = 2;
         move.health = 3;
         move.ammo = 3;
         move.maxPingTimer = 3;
@@ -171,7 +171,6 @@ public static class Scenes
         angler.Angler = true;
         Angler lure = angler.gameObject.AddComponent<Angler>();
         lure.PingInstance = ping;
-        lure.pingDelay = 5;
 
         Body(Place("Rock", "Untagged", -360, 5), 2, false);
         Body(Place("Exit", "Finish", 45, 0), 3, true);
