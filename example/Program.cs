@@ -9,8 +9,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 
 Scenes.Register();
-Engine.Load(args.Length > 0 ? args[0] : "Menu");
-Engine.Frame(0.02f);
+Scenes.Start(args.Length > 0 ? args[0] : "Menu");
 Console.WriteLine(Scenes.Show());
 for (string line; !Engine.quit && (line = Console.ReadLine()) != null;)
 {
@@ -27,6 +26,13 @@ public static class Scenes
         Engine.Register("Menu", Menu);
         Engine.Register("Level", Level);
         Engine.Register("Sandbox", Sandbox);
+    }
+
+    /// <summary>Loads a scene and shows its first frame, with no key held.</summary>
+    public static void Start(string scene)
+    {
+        Engine.Load(scene);
+        Step("");
     }
 
     /// <summary>
@@ -59,7 +65,7 @@ public static class Scenes
         string scene = Engine.scene;
         for (int i = 0; i < frames; i++)
             Engine.Frame(0.02f);
-        // A scene that loaded shows its first frame, as the start does.
+        // A scene that loaded shows its first frame, as Start does.
         if (Engine.scene != scene)
             Engine.Frame(0.02f);
     }
@@ -76,7 +82,7 @@ public static class Scenes
         foreach (ConstantCompanion companion in All<ConstantCompanion>())
             seen.Add($"companion {At(companion)}");
         foreach (PlayerMove sub in All<PlayerMove>())
-            seen.Add($"sub {At(sub)} pingLoc ({sub.pingLoc.x:0.##}, {sub.pingLoc.z:0.##}){(sub.pinging ? " pinging" : "")}");
+            seen.Add($"sub {At(sub)} pingLoc {At(sub.pingLoc)}{(sub.pinging ? " pinging" : "")}");
         if (Engine.scene != "Menu")
             seen.Add($"pings {All<pingscript>().Count()} torpedoes [{string.Join(" ", All<TorpedoScript>().Select(At))}]");
         if (Engine.sounds > sounds)
@@ -89,7 +95,9 @@ public static class Scenes
 
     static IEnumerable<T> All<T>() => Engine.Objects.Select(o => o.GetComponent<T>()).Where(c => c != null);
 
-    static string At(Component part) => $"({part.transform.position.x:0.##}, {part.transform.position.z:0.##})";
+    static string At(Component part) => At(part.transform.position);
+
+    static string At(Vector3 spot) => $"({spot.x:0.##}, {spot.z:0.##})";
 
     static Material Art(string name) => new Material { name = name };
 

@@ -16,12 +16,6 @@ public class JobTests
         GameState.gameState = null;
     }
 
-    static void Start(string scene)
-    {
-        Engine.Load(scene);
-        Play("");
-    }
-
     static void Play(params string[] lines)
     {
         foreach (string line in lines)
@@ -48,7 +42,7 @@ public class JobTests
     public void MenuPlaysItsSoundEveryTwoAndAHalfSecondsAndItsButtonsStartAndQuit()
     {
         int sounds = Engine.sounds;
-        Start("Menu");
+        Scenes.Start("Menu");
         Assert.Equal("Dark water.\nStart or Exit?", Get<MenuScript>().startText.text);
         Assert.Equal("Main Menu", GameState.gameState);
         Play("120");
@@ -57,7 +51,7 @@ public class JobTests
         Assert.Equal(sounds + 2, Engine.sounds);
         Play("press Start");
         Assert.Equal(("Level", "inGame"), (Engine.scene, GameState.gameState));
-        Start("Menu");
+        Scenes.Start("Menu");
         Play("press Exit");
         Assert.True(Engine.quit);
     }
@@ -65,7 +59,7 @@ public class JobTests
     [Fact]
     public void SubMovesItsSpeedAFrameAndARockStopsIt()
     {
-        Start("Level");
+        Scenes.Start("Level");
         CharMove sub = Get<CharMove>();
         Play("10 d", "2 s", "4 LeftArrow", "1 UpArrow");
         Assert.Equal(new Vector3(-348, 0, -2), At(sub));
@@ -76,7 +70,7 @@ public class JobTests
     [Fact]
     public void PingLightsAHunterThatHeadsForPingLocWhileTheSubPingsThenFades()
     {
-        Start("Level");
+        Scenes.Start("Level");
         CharMove sub = Get<CharMove>();
         EnemyMove hunter = Get<EnemyMove>("Hunter");
         Play("170 d", "Space");
@@ -100,7 +94,7 @@ public class JobTests
     [Fact]
     public void TorpedoFliesTowardTheMouseAndExplodesOnACreatureOrInTime()
     {
-        Start("Level");
+        Scenes.Start("Level");
         CharMove sub = Get<CharMove>();
         EnemyMove reaver = Get<EnemyMove>("Reaver");
         Play("190 d", "click 400 200");
@@ -126,7 +120,7 @@ public class JobTests
     [Fact]
     public void HunterWandersThenChasesAndTheAnglerHeadsForTheSubOnItsPing()
     {
-        Start("Level");
+        Scenes.Start("Level");
         EnemyMove hunter = Get<EnemyMove>("Hunter"), angler = Get<EnemyMove>("Angler");
         Vector3 start = At(hunter);
         Play("50");
@@ -155,7 +149,7 @@ public class JobTests
     [Fact]
     public void ReaverHoldsOutOfReachAndItsTouchCostsHealthAtMostOnceASecond()
     {
-        Start("Level");
+        Scenes.Start("Level");
         CharMove sub = Get<CharMove>();
         EnemyMove reaver = Get<EnemyMove>("Reaver");
         Vector3 post = At(reaver);
@@ -173,7 +167,7 @@ public class JobTests
     [Fact]
     public void BumpsCostHealthAndAnIconOnceASecondAndDeathShowsOnTheMenu()
     {
-        Start("Level");
+        Scenes.Start("Level");
         CharMove sub = Get<CharMove>();
         Play("5 w");
         Assert.Equal(2, sub.health);
@@ -192,7 +186,7 @@ public class JobTests
     [Fact]
     public void TheExitShowsTheSurfaceMessage()
     {
-        Start("Level");
+        Scenes.Start("Level");
         Play("201 d");
         Assert.Equal("Menu", Engine.scene);
         Assert.StartsWith("You reached the surface.", Get<MenuScript>().startText.text);
@@ -204,7 +198,7 @@ public class JobTests
     {
         // Each test stands for a new run of the program.
         typeof(CompanionMaker).GetField("CompanionNotSpawned", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
-        Start("Level");
+        Scenes.Start("Level");
         Play("5 d");
         Assert.Null(Get<ConstantCompanion>());
         Play("1 d", "1");
@@ -214,7 +208,7 @@ public class JobTests
         Play("Space", "Space", "Space");
         Assert.Equal("Menu", Engine.scene);
         Assert.StartsWith("Your sub was destroyed.", Get<MenuScript>().startText.text);
-        Start("Level");
+        Scenes.Start("Level");
         Play("20 d");
         Assert.Null(Get<ConstantCompanion>());
     }
@@ -222,7 +216,7 @@ public class JobTests
     [Fact]
     public void FirstSubMovesFiveUnitsASecondAndPingsWithSpace()
     {
-        Start("Sandbox");
+        Scenes.Start("Sandbox");
         PlayerMove sub = Get<PlayerMove>();
         Play("50 d");
         Assert.Equal(5, At(sub).x, 3);
@@ -237,7 +231,7 @@ public class JobTests
     [Fact]
     public void PingRecieverLogsWhatEntersIt()
     {
-        Start("Sandbox");
+        Scenes.Start("Sandbox");
         var output = new StringWriter();
         Console.SetOut(output);
         Play("Space", "20");
