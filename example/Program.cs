@@ -150,7 +150,7 @@ public static class Scenes
         GameObject torpedo = Engine.Prefab(Place("Torpedo", "Untagged", 0, 0));
         TorpedoScript torpedoScript = torpedo.AddComponent<TorpedoScript>();
         torpedoScript.controller = torpedo.AddComponent<CharacterController>();
-        torpedoScript.speed = 1;
+        torpedoScript.speed = 50;
         torpedoScript.maxTime = 1;
         GameObject companion = Engine.Prefab(Place("Companion", "Untagged", 0, 0));
         ConstantCompanion stalker = companion.AddComponent<ConstantCompanion>();
@@ -163,7 +163,7 @@ public static class Scenes
         move.controller = sub.AddComponent<CharacterController>();
         sub.AddComponent<Renderer>().material = move.fine = Art("Fine");
         move.takingDamage = Art("TakingDamage");
-        move.Speed = 2;
+        move.Speed = 100;
         move.health = 3;
         move.ammo = 3;
         move.maxPingTimer = 3;

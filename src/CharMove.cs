@@ -102,9 +102,8 @@ public class CharMove : MonoBehaviour
             gameObject.GetComponent<Renderer>().material = fine;
         }
 
-        // Movement is not scaled by deltaTime, so speed depends on frame rate; diagonal input is
-        // about 1.41 times faster.
-        controller.Move((new Vector3(x, 0, z)) * Speed);
+        // Speed is per second; diagonal input is about 1.41 times faster.
+        controller.Move((new Vector3(x, 0, z)) * Speed * Time.deltaTime);
         // Input axes reset every frame so movement only happens while a key is held.
         x = 0;
         z = 0;

@@ -4,7 +4,7 @@ public class CompanionMaker : MonoBehaviour
 {
     public GameObject ConstantCompanion;
 
-    static bool CompanionNotSpawned = true; //static used here so only one companion is ever spawned
+    bool CompanionNotSpawned = true; //so only one companion is spawned each time the level loads
 
 	void Start()
     {
@@ -15,8 +15,6 @@ public class CompanionMaker : MonoBehaviour
     {
         Vector3 Position = this.transform.position;
 
-        // The static flag survives scene reloads, so the companion appears only once per
-        // application run.
         if(Position.x > -350 && CompanionNotSpawned)
         {
             CompanionNotSpawned = false;

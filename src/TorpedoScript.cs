@@ -15,8 +15,8 @@ public class TorpedoScript : MonoBehaviour {
 	}
 	
 	void Update () {
-        // Moves a fixed step each frame, not scaled by deltaTime.
-        controller.Move(direction * speed);
+        // speed is per second, so the range is speed * maxTime at any frame rate.
+        controller.Move(direction * speed * Time.deltaTime);
         totalTime += Time.deltaTime;
         if (totalTime >= maxTime) //torpedo will explode after a certain amount of time
         {
@@ -63,6 +63,7 @@ public class TorpedoScript : MonoBehaviour {
         {
             coli.GetComponent<EnemyMove>().takeDamage();
             explode(); //explodes on contact
+            return;
         }
 
         explode();

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -31,6 +30,14 @@ public class JobTests
 
     static float Apart(Vector3 a, Vector3 b) => Vector3.Distance(new Vector3(a.x, 0, a.z), new Vector3(b.x, 0, b.z));
 
+    /// <summary>Runs frames of another length than the example's 1/50 s, the keys held.</summary>
+    static void Frames(int count, float length, params string[] keys)
+    {
+        Input.Press(keys);
+        for (int i = 0; i < count; i++)
+            Engine.Frame(length);
+    }
+
     /// <summary>Types the lines that take the sub (two units a frame) to a point.</summary>
     static void Steer(Component sub, float x, float z)
     {
@@ -57,7 +64,7 @@ public class JobTests
     }
 
     [Fact]
-    public void SubMovesItsSpeedAFrameAndARockStopsIt()
+    public void SubMovesItsSpeedASecondAtAnyFrameRateAndARockStopsIt()
     {
         Scenes.Start("Level");
         CharMove sub = Get<CharMove>();
@@ -65,6 +72,8 @@ public class JobTests
         Assert.Equal(new Vector3(-348, 0, -2), At(sub));
         Play("6 a", "9 w");
         Assert.Equal(new Vector3(-360, 0, 2), At(sub));
+        Frames(5, 0.04f, "s");
+        Assert.Equal(new Vector3(-360, 0, -18), At(sub));
     }
 
     [Fact]
@@ -115,6 +124,13 @@ public class JobTests
         Play("click 400 200");
         Assert.Equal(0, sub.ammo);
         Assert.Null(Get<TorpedoScript>());
+
+        // Its range is speed * maxTime at another frame rate too.
+        Scenes.Start("Level");
+        Play("click 400 100");
+        Frames(30, 0.04f);
+        Assert.Null(Get<TorpedoScript>());
+        Assert.InRange(Get<CharMove>().pingLoc.z, -54.1f, -51.9f);
     }
 
     [Fact]
@@ -194,10 +210,8 @@ public class JobTests
     }
 
     [Fact]
-    public void CompanionSpawnsOncePerRunFollowsAndClosesInOnEachPingUntilDeath()
+    public void CompanionSpawnsEachTimeTheLevelLoadsFollowsAndClosesInOnEachPingUntilDeath()
     {
-        // Each test stands for a new run of the program.
-        typeof(CompanionMaker).GetField("CompanionNotSpawned", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         Scenes.Start("Level");
         Play("5 d");
         Assert.Null(Get<ConstantCompanion>());
@@ -210,7 +224,7 @@ public class JobTests
         Assert.StartsWith("Your sub was destroyed.", Get<MenuScript>().startText.text);
         Scenes.Start("Level");
         Play("20 d");
-        Assert.Null(Get<ConstantCompanion>());
+        Assert.Equal(new Vector3(-530, 1, 2), At(Get<ConstantCompanion>()));
     }
 
     [Fact]

@@ -84,6 +84,7 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random
