@@ -36,10 +36,10 @@ public static class Scenes
     }
 
     /// <summary>
-    /// One line of input: an optional count of frames of 1/50 s, then the keys held, `click X Y`
+    /// One line of input: an optional count of frames of [length] s, then the keys held, `click X Y`
     /// or `press Start|Exit`. The keys are pressed on the first frame and held through the rest.
     /// </summary>
-    public static void Step(string line)
+    public static void Step(string line, float length = 0.02f)
     {
         List<string> words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
         int frames = 1;
@@ -64,10 +64,10 @@ public static class Scenes
         Input.Press(words);
         string scene = Engine.scene;
         for (int i = 0; i < frames; i++)
-            Engine.Frame(0.02f);
+            Engine.Frame(length);
         // A scene that loaded shows its first frame, as Start does.
         if (Engine.scene != scene)
-            Engine.Frame(0.02f);
+            Engine.Frame(length);
     }
 
     public static string Show()

@@ -30,14 +30,6 @@ public class JobTests
 
     static float Apart(Vector3 a, Vector3 b) => Vector3.Distance(new Vector3(a.x, 0, a.z), new Vector3(b.x, 0, b.z));
 
-    /// <summary>Runs frames of another length than the example's 1/50 s, the keys held.</summary>
-    static void Frames(int count, float length, params string[] keys)
-    {
-        Input.Press(keys);
-        for (int i = 0; i < count; i++)
-            Engine.Frame(length);
-    }
-
     /// <summary>Types the lines that take the sub (two units a frame) to a point.</summary>
     static void Steer(Component sub, float x, float z)
     {
@@ -72,7 +64,7 @@ public class JobTests
         Assert.Equal(new Vector3(-348, 0, -2), At(sub));
         Play("6 a", "9 w");
         Assert.Equal(new Vector3(-360, 0, 2), At(sub));
-        Frames(5, 0.04f, "s");
+        Scenes.Step("5 s", 0.04f);
         Assert.Equal(new Vector3(-360, 0, -18), At(sub));
     }
 
@@ -128,7 +120,7 @@ public class JobTests
         // Its range is speed * maxTime at another frame rate too.
         Scenes.Start("Level");
         Play("click 400 100");
-        Frames(30, 0.04f);
+        Scenes.Step("30", 0.04f);
         Assert.Null(Get<TorpedoScript>());
         Assert.InRange(Get<CharMove>().pingLoc.z, -54.1f, -51.9f);
     }
