@@ -115,8 +115,8 @@ public class CharMove : MonoBehaviour
         if (timeSinceHit > 1)
         {
             health -= 1;
-            Canvas canva = FindObjectOfType(typeof(Canvas)) as Canvas;
-            Image[] imgs = canva.GetComponentsInChildren<Image>();
+            Canvas canvas = FindObjectOfType<Canvas>();
+            Image[] imgs = canvas.GetComponentsInChildren<Image>();
             // Removes the last Image under the first Canvas found as one lost health icon; an
             // empty list throws here.
             Destroy(imgs[imgs.Length - 1]);
@@ -150,8 +150,8 @@ public class CharMove : MonoBehaviour
             Debug.Log("Damage");
             timeSinceHit = 0;
             health -= 1;
-            Canvas canva = FindObjectOfType(typeof(Canvas)) as Canvas;
-            Image[] imgs = canva.GetComponentsInChildren<Image>();
+            Canvas canvas = FindObjectOfType<Canvas>();
+            Image[] imgs = canvas.GetComponentsInChildren<Image>();
             Destroy(imgs[imgs.Length - 1]);
             gameObject.GetComponent<Renderer>().material = takingDamage;
             takingDamageEffectTimer = 0;
@@ -174,8 +174,8 @@ public class CharMove : MonoBehaviour
             Debug.Log("Damage");
             timeSinceHit = 0;
             health -= 1;
-            Canvas canva = FindObjectOfType(typeof(Canvas)) as Canvas;
-            Image[] imgs = canva.GetComponentsInChildren<Image>();
+            Canvas canvas = FindObjectOfType<Canvas>();
+            Image[] imgs = canvas.GetComponentsInChildren<Image>();
             Destroy(imgs[imgs.Length - 1]);
             gameObject.GetComponent<Renderer>().material = takingDamage;
             takingDamageEffectTimer = 0;
@@ -193,8 +193,8 @@ public class CharMove : MonoBehaviour
         Vector3 newPos = transform.position + (direction * 2);
         GameObject newTorpedo = Instantiate(torpedo, newPos, transform.rotation);
         newTorpedo.GetComponent<TorpedoScript>().setDirection(direction);
-        Canvas canva = FindObjectOfType(typeof(Canvas)) as Canvas;
+        Canvas canvas = FindObjectOfType<Canvas>();
         // Updates the first Text under the Canvas, which is assumed to be the ammo counter.
-        canva.GetComponentInChildren<Text>().text = "" + ammo;
+        canvas.GetComponentInChildren<Text>().text = "" + ammo;
     }
 }
