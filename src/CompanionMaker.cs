@@ -13,9 +13,7 @@ public class CompanionMaker : MonoBehaviour
 	
 	void Update()
     {
-        Vector3 Position = this.transform.position;
-
-        if(Position.x > -350 && CompanionNotSpawned)
+        if(this.transform.position.x > -350 && CompanionNotSpawned)
         {
             CompanionNotSpawned = false;
             Debug.Log("Companion Spawned");

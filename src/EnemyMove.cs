@@ -59,10 +59,9 @@ public class EnemyMove : MonoBehaviour
             else
             {
                 nma.speed = wanderSpeed;
-                Vector3 v = transform.position;
                 // Picks a new wander point on reaching the old one (within 0.1 on x and z) or when
                 // no path to it exists.
-                if ((Mathf.Abs(v.x - x) <= .1f && Mathf.Abs(this.transform.position.z - z) <= .1f) || !(nma.CalculatePath(randDest, nma.path)))
+                if ((Mathf.Abs(this.transform.position.x - x) <= .1f && Mathf.Abs(this.transform.position.z - z) <= .1f) || !(nma.CalculatePath(randDest, nma.path)))
                 {
                     setDest();
                 }
