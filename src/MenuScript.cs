@@ -60,6 +60,6 @@ public class MenuScript : MonoBehaviour
 
     void ExitClick()
     {
-        Application. Quit();
+        Application.Quit();
     }
 }

@@ -58,10 +58,10 @@ public class TorpedoScript : MonoBehaviour {
     /// </summary>
     private void OnControllerColliderHit(ControllerColliderHit hit)
     {
-        Collider coli = hit.collider;
-        if (coli.tag == "Enemy")
+        Collider other = hit.collider;
+        if (other.tag == "Enemy")
         {
-            coli.GetComponent<EnemyMove>().takeDamage();
+            other.GetComponent<EnemyMove>().takeDamage();
             explode(); //explodes on contact
             return;
         }
